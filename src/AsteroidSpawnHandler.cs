@@ -18,7 +18,7 @@ public class AsteroidSpawnHandler : MonoBehaviour {
 	private void Spawn() {
 		spawnDistance = Utility.GetCameraRightBorder(16.0f) + 0.75f;
 		// Later stages allow more asteroids per wave, up to six, one per spawn lane.
-		int stage = Mathf.Clamp(EnemySpawnHandler.Instance.GetCurrentStage(), 1, 6);
+		int stage = Mathf.Clamp(EnemySpawner.Instance.GetCurrentStage(), 1, 6);
 		int th = Random.Range (1, stage + 1);
 		
 		bool[] usedPositions = new bool[spawnPositions.Length];

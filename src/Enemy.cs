@@ -80,12 +80,6 @@ public class Enemy : MonoBehaviour {
 		}
 		// A negative scoreValue awards nothing, and no score is added after game over.
 		if (scoreValue >= 0 && !GameController.controller.GameOver)
-			Score.Add(scoreValue);
+			GameController.controller.AddScore(scoreValue);
 	}
-}
-public enum MovementType {
-	Straight,
-	Sinusoidal_Rotating,
-	Sinusoidal,
-	Diagonal
 }

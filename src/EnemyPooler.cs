@@ -40,9 +40,8 @@ public class EnemyPooler : MonoBehaviour
         {
             for (int a = 0; a < pooledEnemySettings[i].pooledAmount; a++)
             {
-                // Instantiated copies are named after the prefab plus "(Clone)", so
-                // GetPooledEnemy's lookup by enemyType.name only matches when enemyType carries
-                // that same name.
+                // Instantiated copies are named after the prefab plus "(Clone)", which
+                // GetPooledEnemy's lookup adds to enemyType.name.
                 GameObject enemy = Instantiate(pooledEnemySettings[i].enemyPrefab) as GameObject;
                 enemy.transform.parent = myTrans;
                 enemy.SetActive(false);
@@ -52,13 +51,13 @@ public class EnemyPooler : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns an inactive enemy whose name matches enemyType, a newly grown one if the matching
+    /// Returns an inactive pooled copy of enemyType, a newly grown one if the matching
     /// prefab may grow, or null when neither is possible.
     /// </summary>
     public GameObject GetPooledEnemy(Transform enemyType)
     {
         // Get a disabled enemy of a certain type
-        GameObject enemy = Pool.FindAll(obj => obj.name == enemyType.name
+        GameObject enemy = Pool.FindAll(obj => obj.name == enemyType.name + "(Clone)"
             ).Find(obj => obj.activeInHierarchy == false
                 );
         if (enemy) return enemy;
@@ -67,8 +66,7 @@ public class EnemyPooler : MonoBehaviour
         // and grow said pool if they are all active.
         for (int i = 0; i < pooledEnemySettings.Length; i++)
         {
-            // This compares the prefab's name, while the search above compares instance names, so
-            // the two tests use different strings for the same type.
+            // This compares the prefab's name; the search above compares it plus "(Clone)".
             if (pooledEnemySettings[i].enemyPrefab.name == enemyType.name)
             {
                 if (pooledEnemySettings[i].willGrow)

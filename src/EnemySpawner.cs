@@ -7,6 +7,8 @@ using System.Collections;
 /// </summary>
 public class EnemySpawner : MonoBehaviour
 {
+	public static EnemySpawner Instance;
+
 	public Transform[] enemyTypes;
 	public float[] spawnPositions;
 	public int minSpawn = 1;
@@ -14,6 +16,14 @@ public class EnemySpawner : MonoBehaviour
 	private float spawnDistance;
 	public float spawnCooldown;
 	private float currentCD;
+
+	private void Awake()
+	{
+		if (Instance == null)
+		{
+			Instance = this;
+		}
+	}
 
 	private void Start()
 	{
@@ -93,7 +103,12 @@ public class EnemySpawner : MonoBehaviour
     private IEnumerator DoTimedSpawn(float cooldown)
     {
         yield return new WaitForSeconds(cooldown);
-        // Calls SpawnWave again after the wait, so one call starts a repeating wave cycle.
-        SpawnWave();
+        Spawn();
     }
+
+	public int GetCurrentStage()
+	{
+		// The whole part of difficulty: 1 at the start, one more every 40 seconds.
+		return Mathf.FloorToInt(GameController.controller.difficulty);
+	}
 }

@@ -109,6 +109,7 @@ public class GameController : MonoBehaviour
         {
             Application.Quit();
         }
+		Cheat();
     }
 
     public void EndGame()
@@ -256,19 +257,18 @@ public class GameController : MonoBehaviour
         {
             int index = 1;
             string givenIndex = "0";
-            // The file name is built from Application.dataPath, while the capture call gets only a
-            // relative name.
+            // The free name is looked for under Application.dataPath, where the capture is written.
             while (File.Exists(Application.dataPath + "/screenshot_" + Utility.GetDate() + "_" + givenIndex + index + ".png"))
             {
                 index++;
                 if (index == 10)
                 {
-                    givenIndex = "0";
+                    givenIndex = "";
                 }
             }
 
             BugSlayer.Slay("Saving screenshot 'screenshot_" + Utility.GetDate() + "_" + givenIndex + index + ".png'.");
-            Application.CaptureScreenshot("screenshot_" + Utility.GetDate() + "_" + givenIndex + index + ".png");
+            Application.CaptureScreenshot(Application.dataPath + "/screenshot_" + Utility.GetDate() + "_" + givenIndex + index + ".png");
         }
     }
 

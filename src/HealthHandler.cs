@@ -46,8 +46,8 @@ public class HealthHandler : MonoBehaviour
 	//What happens when this thing is enabled (spawned)?
 	void OnEnable ()
 	{
-		// Health refills on every enable so recycled enemies come back at full health, but isDead
-		// is only cleared by Respawn.
+		// Health refills and isDead clears on every enable, so recycled enemies come back alive.
+		isDead = false;
 		currentHealth = maximumHealth;
 	}
 	

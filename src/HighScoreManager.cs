@@ -123,8 +123,8 @@ public class HighScoreManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The selectors are only cached once GetRawNewEntryTexts has run, and the call needs an entry
-	/// in progress.
+	/// Needs an entry in progress and the selectors, which are only cached once GetRawNewEntryTexts
+	/// has run; OnApplicationQuit skips it without them, leaving the names empty.
 	/// </summary>
 	public void SaveHighScorePlayerNames ()
 	{
@@ -293,8 +293,8 @@ public class HighScoreManager : MonoBehaviour
 	
 	void OnApplicationQuit ()
 	{
-		//Make sure name information is saved
-		if(AddingNewEntry)
+		//Make sure name information is saved, if the name selectors were ever found
+		if(AddingNewEntry && player1Selector)
 			SaveHighScorePlayerNames();
 		
 		//Create a binary writer

@@ -72,9 +72,7 @@ public class SFX : MonoBehaviour
 	//the main playback method, for use on individual sound effects
 	public void Play(AudioClip clip, Vector3 position, bool isCompressed, int priority = 128, float volume = 0.5F, float pitch = 1F)
 	{
-		// Once compress has been set false by an uncompressed play, this check blocks every later
-		// Play on this instance.
-		if(!GameController.controller.GameOver && compress)
+		if(!GameController.controller.GameOver)
 		{
 			Setup(clip, position, priority, volume);
 			myAudio.pitch = pitch;
@@ -95,7 +93,7 @@ public class SFX : MonoBehaviour
 	
 	public void Play(AudioClip clip, Vector3 position, bool isCompressed, float volume = 0.5F, int priority = 128)
 	{
-		if(!GameController.controller.GameOver && compress)
+		if(!GameController.controller.GameOver)
 		{
 			Setup(clip, position, priority, volume);
 			// This overload randomises pitch between 0.9 and 1.1 so repeated clips sound less

@@ -35,9 +35,9 @@ public class AoEDamage
 					//if it does, are we relative to distance?
 					if(relativeToDistance)
 					{
-						// Damage scales up with distance: a target at half the radius takes half
-						// the damage, one at the centre takes 0.
-						health.Damage(Mathf.RoundToInt(damage * (dist / radius)));
+						// Damage falls off with distance: full at the centre, half at half the
+						// radius, none at the radius.
+						health.Damage(Mathf.RoundToInt(damage * (1 - dist / radius)));
 					}
 					else//if not, just damage it
 					{

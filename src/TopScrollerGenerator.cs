@@ -3,7 +3,7 @@ using UnityEngine;
 public class TopScrollerGenerator : MonoBehaviour
 {
 	public int energyRegen;
-	private int currentEnergy;
+	private float currentEnergy;
 	public int maximumEnergy = 100;
 	// Use this for initialization
 	void Start()
@@ -14,9 +14,8 @@ public class TopScrollerGenerator : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		// Rounding happens every frame, so a per-frame gain under 0.5 rounds back down and energy
-		// does not regenerate, e.g. a regen of 20 at 60 fps adds 0.33.
-		currentEnergy = Mathf.Min(Mathf.RoundToInt(currentEnergy + (energyRegen * Time.deltaTime)), maximumEnergy);
+		// Energy is kept unrounded, so it regenerates by energyRegen a second at any frame rate.
+		currentEnergy = Mathf.Min(currentEnergy + (energyRegen * Time.deltaTime), maximumEnergy);
 	}
 	
 	public void Modify(int amount, bool overCharge = false)

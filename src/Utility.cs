@@ -58,9 +58,8 @@ public class Utility
 	
 	public static string GetFormattedTime()
 	{
-		// Fractional part of Time.time in milliseconds; rounding can give 1000 just below a whole
-		// second.
-		int ms = Mathf.RoundToInt ((Time.time - Mathf.Floor(Time.time)) * 1000);
+		// Fractional part of Time.time in whole milliseconds, rounded down so it stays within 0–999.
+		int ms = Mathf.FloorToInt ((Time.time - Mathf.Floor(Time.time)) * 1000);
 		
 		int s = Mathf.FloorToInt(Time.time);
 		// Whole minutes from seconds, e.g. 3725 s gives m = 62, then s = 5, h = 1, m = 2, printed
@@ -127,14 +126,14 @@ public class Utility
 	}
 
 	/// <summary>
-	/// Uses only the last digit, so 11, 12 and 13 come out as "11st", "12nd", "13rd"; n must give a
-	/// non-empty string.
+	/// Picks the suffix by the last digit, except that 11, 12 and 13 (and 111, 112, 113, ...) take
+	/// "th".
 	/// </summary>
 	public static string IntToRunningNumber(int n)
 	{
 		string ret = n.ToString();
 		
-		switch(ret[ret.Length - 1])
+		switch(n % 100 / 10 == 1 ? '0' : ret[ret.Length - 1])
 		{
 			case '1':
 				ret += "st";
@@ -401,7 +400,7 @@ public class Utility
 	//--------Camera Functions--------
 	//--------Camera Functions--------
 	
-	public static float GetCameraRightBorder (float distanceFromCamera)
+	public static float GetCameraRightBorder (float distanceFromCamera = 16.0f)
 	{
 		Camera cam = Camera.main;
 		
