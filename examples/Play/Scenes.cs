@@ -194,7 +194,7 @@ public static class Scenes
 		}
 		EnemySpawner spawner = gc.AddComponent<EnemySpawner>();
 		spawner.enemyTypes = enemies;
-		spawner.spawnPositions = new float[] { -6, -3, 0, 3, 6 };
+		spawner.spawnPositions = new float[] { -6, -4, -2, 0, 2, 4, 6 };
 		spawner.maxSpawn = 3;
 		spawner.spawnCooldown = 2;
 		gc.AddComponent<AsteroidSpawnHandler>().asteroids = asteroids;
