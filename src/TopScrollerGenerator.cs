@@ -14,8 +14,9 @@ public class TopScrollerGenerator : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		// Energy is kept unrounded, so it regenerates by energyRegen a second at any frame rate.
-		currentEnergy = Mathf.Min(currentEnergy + (energyRegen * Time.deltaTime), maximumEnergy);
+		// Energy is kept unrounded, so it regenerates by energyRegen a second at any frame rate, up to
+		// the maximum without cutting an overcharge back.
+		currentEnergy = Mathf.Max(currentEnergy, Mathf.Min(currentEnergy + (energyRegen * Time.deltaTime), maximumEnergy));
 	}
 	
 	public void Modify(int amount, bool overCharge = false)

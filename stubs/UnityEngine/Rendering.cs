@@ -155,15 +155,8 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		public Color startColor = Color.white, endColor = Color.white;
-		public float startWidth = 1, endWidth = 1;
-		[SerializeField] Vector3[] positions = new Vector3[2];
 
 		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-		public void SetVertexCount(int count) { System.Array.Resize(ref positions, count); }
-		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-		public int positionCount { get { return positions.Length; } }
-		public Vector3 GetPosition(int index) { return positions[index]; }
 	}
 
 	public class Camera : Behaviour
