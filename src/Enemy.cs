@@ -29,6 +29,11 @@ public class Enemy : MonoBehaviour {
 		myObj.layer = 8;
 	}
 	
+	private void OnEnable() {
+		// A recycled enemy counts as unseen until it enters the view again.
+		hasBeenOnScreen = false;
+	}
+	
 	private void Update() {
 		HandleMovement();
 		// The despawn timer only runs once the enemy has been seen, so enemies spawned off-screen
