@@ -165,6 +165,7 @@ public static class Scenes
 		GameObject sfx = Host.Prefab("SFX");
 		sfx.AddComponent<AudioSource>();
 		sfx.AddComponent<SFX>();
+		sfx.SetActive(false);
 		audio.sFXPrefab = sfx.transform;
 		GameObject master = Child("MasterSFX", gc);
 		master.AddComponent<AudioSource>();
