@@ -76,7 +76,6 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static int frameCount { get { return Host.frameCount; } }
 	}
 
 	public static class Screen
@@ -117,10 +116,8 @@ namespace UnityEngine
 		}
 
 		public static float GetAxis(string axisName) { float v; axes.TryGetValue(axisName, out v); return v; }
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 		public static bool GetButton(string buttonName) { return GetAxis(buttonName) != 0; }
 		public static bool GetButtonDown(string buttonName) { return GetButton(buttonName) && !axesBefore.Contains(buttonName); }
-		public static bool GetButtonUp(string buttonName) { return !GetButton(buttonName) && axesBefore.Contains(buttonName); }
 		public static bool GetKey(KeyCode key) { bool v; keys.TryGetValue(key, out v); return v; }
 		public static bool GetKeyDown(KeyCode key) { return GetKey(key) && !keysBefore.Contains(key); }
 	}
@@ -164,8 +161,6 @@ namespace UnityEngine
 		}
 
 		public static void SetString(string key, string value) { Values[key] = value; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteAll() { Values.Clear(); }
 
 		public static void Save()
 		{

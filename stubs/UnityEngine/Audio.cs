@@ -21,13 +21,12 @@ namespace UnityEngine
 			public float volume, pitch;
 			public double time;
 			public bool oneShot;
-			public override string ToString() { return (clip != null ? clip.name : "null") + (oneShot ? " one-shot" : "") + " at " + time + " vol " + volume + " pitch " + pitch; }
 		}
 
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
 		public int priority = 128;
-		public bool loop, playOnAwake;
+		public bool loop;
 
 		/// <summary>Every Play, PlayScheduled and PlayOneShot, in order (stand-in only).</summary>
 		[System.NonSerialized] public readonly List<PlayRecord> played = new List<PlayRecord>();
@@ -54,12 +53,6 @@ namespace UnityEngine
 				return;
 			shotsEnd = System.Math.Max(shotsEnd, Time.time + clip.length);
 			Record(clip, volumeScale, Time.time, true);
-		}
-
-		public void Stop()
-		{
-			voicing = false;
-			shotsEnd = double.NegativeInfinity;
 		}
 
 		public bool isPlaying

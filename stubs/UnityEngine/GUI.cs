@@ -7,16 +7,13 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Color textColor;
-		public Texture2D background;
 	}
 
 	public class GUIContent
 	{
 		public string text = string.Empty;
-		public Texture image;
 		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
-		public GUIContent(Texture image) { this.image = image; }
 	}
 
 	public class GUIStyle
@@ -26,7 +23,6 @@ namespace UnityEngine
 		public Font font;
 		public int fontSize;
 		public TextAnchor alignment;
-		public bool wordWrap;
 
 		float Size { get { return fontSize > 0 ? fontSize : 16; } }
 
@@ -61,9 +57,7 @@ namespace UnityEngine
 
 	public static class GUIUtility
 	{
-		/// <summary>The running rotation of the GUI in degrees (stand-in only; it changes nothing drawn).</summary>
-		public static float rotation;
-
-		public static void RotateAroundPivot(float angle, Vector2 pivot) { rotation += angle; }
+		// Nothing is drawn, so nothing turns.
+		public static void RotateAroundPivot(float angle, Vector2 pivot) { }
 	}
 }

@@ -13,7 +13,7 @@ namespace UnityEngine
 			public Color32 color;
 		}
 
-		public float startSize = 1, startLifetime = 5, startSpeed = 5;
+		public float startSize = 1, startLifetime = 5;
 		public Color startColor = Color.white;
 
 		// The living particles as emitted, with the time each was born.
@@ -28,6 +28,7 @@ namespace UnityEngine
 
 		public void Emit(Vector3 position, Vector3 velocity, float size, float lifetime, Color32 color)
 		{
+			Prune();
 			emitted.Add(new Particle { position = position, velocity = velocity, size = size, lifetime = lifetime, startLifetime = lifetime, color = color });
 			born.Add(Time.time);
 		}

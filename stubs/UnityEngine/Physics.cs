@@ -10,8 +10,8 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public float mass = 1;
-		public Vector3 velocity, angularVelocity;
-		public bool isKinematic, useGravity = true;
+		public Vector3 velocity;
+		public bool isKinematic;
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
@@ -80,7 +80,6 @@ namespace UnityEngine
 		public ContactPoint[] contacts;
 		public Collider collider;
 		public Rigidbody rigidbody;
-		public Vector3 relativeVelocity;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return rigidbody != null ? rigidbody.transform : collider.transform; } }
 	}
@@ -231,9 +230,8 @@ namespace UnityEngine
 		{
 			Vector3 dir = (other.center - self.center).normalized;
 			Vector3 point = (self.center + dir * self.radius + other.center - dir * other.radius) * 0.5f;
-			Vector3 v1 = self.body != null ? self.body.velocity : Vector3.zero, v2 = other.body != null ? other.body.velocity : Vector3.zero;
 			ContactPoint contact = new ContactPoint { point = point, normal = -dir, thisCollider = self.collider, otherCollider = other.collider };
-			return new Collision { contacts = new ContactPoint[] { contact }, collider = other.collider, rigidbody = other.body, relativeVelocity = v1 - v2 };
+			return new Collision { contacts = new ContactPoint[] { contact }, collider = other.collider, rigidbody = other.body };
 		}
 
 		// To the side's body's object, else its collider's, while both sides are still live.

@@ -7,7 +7,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
 		public Material() : this("New Material") { }
@@ -17,7 +16,6 @@ namespace UnityEngine
 		{
 			name = source.name;
 			color = source.color;
-			mainTexture = source.mainTexture;
 			colors = new Dictionary<string, Color>(source.colors);
 		}
 
@@ -126,7 +124,7 @@ namespace UnityEngine
 			return enabled && this && gameObject.activeInHierarchy && cam != null && cam.InViewport(transform.position);
 		}
 
-		// Sends OnBecameVisible and OnBecameInvisible where a renderer's visibility changed since the last check.
+		// Sends OnBecameInvisible where a renderer that was visible at the last check no longer is.
 		internal static void CheckVisibility()
 		{
 			Camera cam = Camera.main;
@@ -142,8 +140,8 @@ namespace UnityEngine
 					if (now == r.wasVisible)
 						continue;
 					r.wasVisible = now;
-					if (go.activeInHierarchy)
-						go.SendMessage(now ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
+					if (!now && go.activeInHierarchy)
+						go.SendMessage("OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
 				}
 		}
 	}
