@@ -44,7 +44,8 @@ public static class Program
 		return 0;
 	}
 
-	static void Hold(string name, float value)
+	// A KeyCode name is a key, any other name an input.
+	public static void Hold(string name, float value)
 	{
 		KeyCode key;
 		if (Enum.TryParse(name, out key))

@@ -16,7 +16,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
 		static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 		static readonly object[] noArgs = new object[0];
 		internal static string pendingLevel;
 
@@ -162,7 +162,7 @@ namespace UnityEngine
 		internal static bool Invoke(MonoBehaviour target, string message, object arg)
 		{
 			Type type = target.GetType();
-			string key = type.FullName + ":" + message + ":" + (arg != null);
+			(Type, string, bool) key = (type, message, arg != null);
 			MethodInfo method;
 			if (!methods.TryGetValue(key, out method))
 			{

@@ -40,14 +40,7 @@ public abstract class GameTest : IDisposable
 			Hold(name, 0);
 	}
 
-	protected static void Hold(string name, float value)
-	{
-		KeyCode key;
-		if (Enum.TryParse(name, out key))
-			Host.SetKey(key, value != 0);
-		else
-			Host.SetInput(name, value);
-	}
+	protected static void Hold(string name, float value) { Program.Hold(name, value); }
 
 	// What the screen showed in the last frame, as examples/Play prints it.
 	protected static string Screen { get { return Program.Describe(Host.Drawn); } }
