@@ -56,7 +56,7 @@ public class Beam : MonoBehaviour {
 				}
 				
 				if (curBarrierDist < 64.0f) {
-					WeaponHitHandler.EmitBarrierHit(checkRay.GetPoint(curBarrierDist), myType.colour, 1.0f, 1.0f);
+					WeaponHitHandler.EmitBarrierHit(checkRay.GetPoint(curBarrierDist), myCol, 1.0f, 1.0f);
 				}
 				// Half of the distance as z scale, which assumes a mesh two units long, so the
 				// beam ends at the nearest barrier.

@@ -30,8 +30,9 @@ public class Enemy : MonoBehaviour {
 	}
 	
 	private void OnEnable() {
-		// A recycled enemy counts as unseen until it enters the view again.
+		// A recycled enemy counts as unseen until it enters the view again, with its full grace period.
 		hasBeenOnScreen = false;
+		destroyTimer = destroyDelay;
 	}
 	
 	private void Update() {

@@ -60,7 +60,7 @@ public class EnemyBulbExplosion : MonoBehaviour {
 	
 	public void Activate(Vector3 position, float duration = 0.5f, bool screenShake = true) {
 		if (screenShake)
-			CameraShaker.ScreenShake(transform.position, duration, 0.25f);
+			CameraShaker.ScreenShake(position, duration, 0.25f);
 		totalDuration = duration;
 		currentDuration = 0.0f;
 		hitTargets = new List<HealthHandler>();

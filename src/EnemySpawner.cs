@@ -59,7 +59,7 @@ public class EnemySpawner : MonoBehaviour
 		spawnDistance = Utility.GetCameraRightBorder() + 0.75f;
 		
 		// Get how many enemies we want to spawn, at random between given values
-        int amountToSpawn = Random.Range(minSpawn, maxSpawn);
+        int amountToSpawn = Random.Range(minSpawn, maxSpawn + 1);
 
         // Create a bool array for the positions on the right
         bool[] takenRightPositions = new bool[spawnPositions.Length];

@@ -95,7 +95,7 @@ public class Explosion : MonoBehaviour
     {
         if (screenShake)
         {
-            CameraShaker.ScreenShake(transform.position, duration, 0.5f);
+            CameraShaker.ScreenShake(position, duration, 0.5f);
         }
         
         // Set max time and current time

@@ -21,6 +21,12 @@ public class OptionsManager : MonoBehaviour
 		{
 			Instance = this;
 		}
+		else if(Instance != this)
+		{
+			//a copy from a reloaded scene goes, so only the kept one stays
+			Destroy(gameObject);
+			return;
+		}
 		
 		DontDestroyOnLoad(gameObject);
 	}

@@ -15,6 +15,12 @@ public class PersistentEffects : MonoBehaviour
 		{
 			Instance = this;
 		}
+		else if(Instance != this)
+		{
+			//a copy from a reloaded scene goes, so only the kept one stays
+			Destroy(gameObject);
+			return;
+		}
 		
 		myAudio = audio;
 		DontDestroyOnLoad(gameObject);

@@ -30,7 +30,7 @@ public class SFX : MonoBehaviour
 	void Update()
 	{
 		//sets the sound effect volume according to the master volume (only if the bool is true)
-		if(compress && GameController.controller.GameOver)
+		if(compress && !GameController.controller.GameOver)
 		{
 			myAudio.volume = myVolume * masterAudio.sfxVolume;
 		}

@@ -11,11 +11,16 @@ public class Settings : MonoBehaviour
 	//Sets up the singleton and prevents the game object from being destroyed between scenes
 	void Awake()
 	{
-		// Only the first instance becomes the singleton, yet every instance is kept across scene
-		// loads.
+		// Only the first instance becomes the singleton and is kept across scene loads.
 		if(!Instance)
 	 	{
 			Instance = this;
+		}
+		else if(Instance != this)
+		{
+			//a copy from a reloaded scene goes, so only the kept one stays
+			Destroy(gameObject);
+			return;
 		}
 		
 		DontDestroyOnLoad(gameObject);

@@ -294,9 +294,9 @@ public class ShieldHandler : MonoBehaviour
 				AudioHandler.ShieldHit(shieldTransform.position);
 				nudges.Add(0F);//nudge animation is played, and the number of shields is lowered
 			}		
-			// At full opacity every blocked hit removes one pickup; when the count reaches zero
-			// the fade-out branch starts.
-			shieldAmount --;
+			// At full opacity every blocked hit removes one pickup, down to zero; when the count
+			// reaches zero the fade-out branch starts.
+			shieldAmount = Mathf.Max(shieldAmount - 1, 0);
 			return 0;
 		}
 		return 1;//if successfully damaged, return 1 for a single hit

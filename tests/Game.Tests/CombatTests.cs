@@ -137,7 +137,7 @@ public class CombatTests : GameTest
 		Assert.Equal(10f / 30, e.GetHealthFactor());
 	}
 
-	// Job 7: the beam ends at the first enemy barrier and spares bodies past it.
+	// Job 7, find 1: the beam ends at the first enemy barrier and spares bodies past it, with no weapon type too.
 	[Fact]
 	public void BeamStopsAtEnemyBarrier()
 	{
@@ -151,7 +151,9 @@ public class CombatTests : GameTest
 			b.AddComponent<SphereCollider>();
 			b.AddComponent<Barrier>();
 		});
-		ArmBeam().Shoot();
+		Beam beam = ArmBeam();
+		beam.myType = null;
+		beam.Shoot();
 		Run(15);
 		Assert.Equal(0.8f, before.GetHealthFactor());
 		Assert.Equal(1f, past.GetHealthFactor());

@@ -84,8 +84,8 @@ public class EnemyTests : GameTest
 		Assert.InRange(w.position.y, 0.1f, 1);
 	}
 
-	// Job 4: an enemy that was seen is removed 2 s after leaving the view; one not yet seen stays, even
-	// when recycled.
+	// Job 4, find 8: an enemy that was seen is removed 2 s after leaving the view; one not yet seen stays,
+	// even when recycled, and a recycled one gets its full 2 s again.
 	[Fact]
 	public void EnemyRemovedTwoSecondsAfterLeavingView()
 	{
@@ -100,6 +100,11 @@ public class EnemyTests : GameTest
 		Assert.False(seen.activeSelf);
 		Assert.True(unseen.activeSelf);
 		Assert.Same(seen, Place(0, 30));
+		Run(5);
+		Assert.True(seen.activeSelf);
+		seen.transform.position = Vector3.zero;
+		Run(1);
+		seen.transform.position = new Vector3(-30, 0, 0);
 		Run(5);
 		Assert.True(seen.activeSelf);
 	}
