@@ -21,7 +21,7 @@ public class OptionsManager : MonoBehaviour
 		{
 			Instance = this;
 		}
-		else if(Instance != this)
+		else
 		{
 			//a copy from a reloaded scene goes, so only the kept one stays
 			Destroy(gameObject);

@@ -15,7 +15,7 @@ public class PersistentEffects : MonoBehaviour
 		{
 			Instance = this;
 		}
-		else if(Instance != this)
+		else
 		{
 			//a copy from a reloaded scene goes, so only the kept one stays
 			Destroy(gameObject);

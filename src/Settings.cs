@@ -16,7 +16,7 @@ public class Settings : MonoBehaviour
 	 	{
 			Instance = this;
 		}
-		else if(Instance != this)
+		else
 		{
 			//a copy from a reloaded scene goes, so only the kept one stays
 			Destroy(gameObject);
