@@ -119,61 +119,61 @@ public class AudioHandler : MonoBehaviour {
 	
 	//SFX
 	private SFX AddSFX() {
-		Transform s = (Transform)Instantiate(sFXPrefab);
-		s.parent = myTrans;
-		SFX ss = s.GetComponent<SFX>();
-		pooledSFX.Add(ss);
-		return ss;
+		Transform sfxTransform = (Transform)Instantiate(sFXPrefab);
+		sfxTransform.parent = myTrans;
+		SFX sfx = sfxTransform.GetComponent<SFX>();
+		pooledSFX.Add(sfx);
+		return sfx;
 	}
 	
 	private void PlayAudio(Vector3 position, AudioClip audioClip, int priority = 128, float pitch = 1.0f, float volume = 0.5f, bool compress = true) {
 		// Takes the first inactive pooled source; if all are busy the pool grows by one, so it has
 		// no upper bound.
-		List<SFX> s = pooledSFX.FindAll(delegate(SFX sfx) { return !sfx.gameObject.activeSelf; });
-		SFX ss;
-		if (s.Count > 0) {
-			ss = s[0];
+		List<SFX> freeSFX = pooledSFX.FindAll(delegate(SFX sfx) { return !sfx.gameObject.activeSelf; });
+		SFX player;
+		if (freeSFX.Count > 0) {
+			player = freeSFX[0];
 		}
 		else {
-			ss = AddSFX();
+			player = AddSFX();
 		}
-		ss.gameObject.SetActive(true);
-		ss.Play(audioClip, position, compress, priority, volume, pitch);
+		player.gameObject.SetActive(true);
+		player.Play(audioClip, position, compress, priority, volume, pitch);
 	}
 	
 	//SFX
 	private void AddPositionalSFX(Vector3 position, AudioClip clip, int priority = 128, float volume = 0.5f, bool compression = true) {
 		// Requests for the same clip within one frame merge into one entry; only the first
 		// request's priority, volume and compression are kept.
-		List<SFXData> s = positionalSFX.FindAll(delegate(SFXData sfx) { return sfx.clip == clip; });
-		if (s.Count == 0) {
+		List<SFXData> sameClip = positionalSFX.FindAll(delegate(SFXData sfx) { return sfx.clip == clip; });
+		if (sameClip.Count == 0) {
 			positionalSFX.Add(new SFXData(clip, position, Random.Range (0.9f, 1.1f), volume, priority, compression));
 		}
 		else {
-			s[0].positions.Add(position);
-			s[0].pitches.Add(Random.Range (0.9f, 1.1f));
+			sameClip[0].positions.Add(position);
+			sameClip[0].pitches.Add(Random.Range (0.9f, 1.1f));
 		}
 	}
 	private void HandlePositionalSFX() {
-		Vector3 av;
-		float av2;
-		float av3;
+		Vector3 averagePosition;
+		float averagePitch;
+		float totalVolume;
 		// Plays each merged clip once at the mean position and mean pitch; volume is summed per
 		// request, so three explosions in one frame play at 3 × masterVolume.
 		foreach (SFXData s in positionalSFX) {
-			av = Vector3.zero;
-			av2 = 0.0f;
-			av3 = 0.0f;
+			averagePosition = Vector3.zero;
+			averagePitch = 0.0f;
+			totalVolume = 0.0f;
 			foreach (Vector3 v in s.positions) {
-				av += v;
-				av3 += s.volume;
+				averagePosition += v;
+				totalVolume += s.volume;
 			}
 			foreach (float v in s.pitches) {
-				av2 += v;
+				averagePitch += v;
 			}
-			av /= s.positions.Count;
-			av2 /= s.pitches.Count;
-			PlayAudio(av, s.clip, s.priority, av2, av3, s.compression);
+			averagePosition /= s.positions.Count;
+			averagePitch /= s.pitches.Count;
+			PlayAudio(averagePosition, s.clip, s.priority, averagePitch, totalVolume, s.compression);
 		}
 		// Cleared every frame, so requests only build up between two Updates.
 		positionalSFX.Clear();

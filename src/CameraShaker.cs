@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class CameraShaker : MonoBehaviour {
 	
 	public AnimationCurve shakeCurve;
-	private List<CameraShake> CameraShakes;
+	private List<CameraShake> cameraShakes;
 	
 	private Transform myTrans;
 	private Material flashMat;
@@ -13,7 +13,7 @@ public class CameraShaker : MonoBehaviour {
 	private void Start() {
 		myTrans = transform;
 		startPos = myTrans.position;
-		CameraShakes = new List<CameraShake>();
+		cameraShakes = new List<CameraShake>();
 		flashMat = GetComponentInChildren<MeshRenderer>().material;
 	}
 	
@@ -24,7 +24,7 @@ public class CameraShaker : MonoBehaviour {
 	
 	public void Shake(Vector3 originPoint, float duration = 0.5f, float force = 0.5f) {
 		if (OptionsManager.Instance.CurrentSettings.screenShake)
-			CameraShakes.Add(new CameraShake(originPoint, shakeCurve, duration, force));
+			cameraShakes.Add(new CameraShake(originPoint, shakeCurve, duration, force));
 	}
 	
 	public static void ScreenShake(Vector3 originPoint, float duration = 0.5f, float force = 0.5f) {
@@ -36,14 +36,14 @@ public class CameraShaker : MonoBehaviour {
 		Vector3 force = Vector3.zero;
 		
 		// Index goes back one after RemoveAt so the next shake is not skipped.
-		for (int i = 0; i < CameraShakes.Count; i++) {
-			if (CameraShakes[i] == null)
+		for (int i = 0; i < cameraShakes.Count; i++) {
+			if (cameraShakes[i] == null)
 				continue;
 			
-			Vector3 curF = CameraShakes[i].UpdateForce();
+			Vector3 curF = cameraShakes[i].UpdateForce();
 			// A finished shake adds nothing on the frame it is removed.
-			if (CameraShakes[i].GetIsDone()) {
-				CameraShakes.RemoveAt(i);
+			if (cameraShakes[i].GetIsDone()) {
+				cameraShakes.RemoveAt(i);
 				i--;
 				continue;
 			}

@@ -81,7 +81,7 @@ public class Projectile : MonoBehaviour
 		currentDamage = damage;
 		
 		//never hit the ship that fired us
-		Physics.IgnoreCollision(collider, source.GetComponent<Weapon>().GetParentcollider());
+		Physics.IgnoreCollision(collider, source.GetComponent<Weapon>().GetParentCollider());
 	}
 	
 	public bool GetIsReady()

@@ -59,7 +59,7 @@ public class Weapon : MonoBehaviour {
 
 	//Public functions
 	
-	public Collider GetParentcollider ()
+	public Collider GetParentCollider ()
 	{
 		return parentCollider;
 	}
