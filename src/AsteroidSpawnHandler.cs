@@ -18,13 +18,13 @@ public class AsteroidSpawnHandler : MonoBehaviour {
 	private void Spawn() {
 		spawnDistance = Utility.GetCameraRightBorder(16.0f) + 0.75f;
 		// Later stages allow more asteroids per wave, up to six, one per spawn lane.
-		int stage = Mathf.Clamp(EnemySpawner.Instance.GetCurrentStage(), 1, 6);
-		int th = Random.Range (1, stage + 1);
+		int stage = Mathf.Clamp(EnemySpawner.Instance.GetCurrentStage(), 1, spawnPositions.Length);
+		int amountToSpawn = Random.Range (1, stage + 1);
 		
 		bool[] usedPositions = new bool[spawnPositions.Length];
-		for (; th > 0; th--) {
+		for (; amountToSpawn > 0; amountToSpawn--) {
 			int randPos = Random.Range (0, usedPositions.Length);
-			// Retries until it finds a free lane; th never exceeds the six lanes, so this always
+			// Retries until it finds a free lane; amountToSpawn never exceeds the six lanes, so this always
 			// ends.
 			while (usedPositions[randPos]) {
 				randPos = Random.Range (0, usedPositions.Length);

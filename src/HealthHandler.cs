@@ -167,7 +167,7 @@ public class HealthHandler : MonoBehaviour
 			//If other object isn't null and it has a projectile script...
 			if(proj != null)
 			{
-				//And we were hit by a Barrier belonging to another, don't damage me.
+				//Unless the shot struck our own Barrier, damage me.
 				if(hit.thisCollider.name != "Barrier")
 				{
 					//Check that we are the appropiate target for this projectile (or neutral like a building), then Damage us.
@@ -180,7 +180,7 @@ public class HealthHandler : MonoBehaviour
 					}
 				}
 				
-				//If we were hit by a credence shield...
+				//If the shot struck our Barrier, the shield takes it...
 				else
 				{
 					AudioHandler.ShieldHit(hit.point);
@@ -227,8 +227,8 @@ public class HealthHandler : MonoBehaviour
 	//For the player to check how damaged they are.
 	public float GetHealthFactor()
 	{
-		float current = (float)currentHealth;
-		float max = (float)maximumHealth;
+		float current = currentHealth;
+		float max = maximumHealth;
 		
 		// Returns current over max, e.g. 25 of 100 gives 0.25; a maximumHealth of 0 divides by
 		// zero.

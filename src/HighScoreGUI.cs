@@ -54,9 +54,7 @@ public class HighScoreGUI : MonoBehaviour
 		if(HighScoreManager.Instance.AddingNewEntry)
 		{
 			//Get the high score table with new Entry highlighted (CurrentSelectionIndex != -1)
-			NewEntryTexts = new string[7];
-			// The array from the previous line is thrown away; the entry texts come from the
-			// manager, indexed 0 for score, 1–3 for player 1 and 4–6 for player 2.
+			// Indexed 0 for score, 1–3 for player 1 and 4–6 for player 2.
 			NewEntryTexts = HighScoreManager.Instance.GetRawNewEntryTexts();
 		}
 		

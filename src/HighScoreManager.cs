@@ -17,7 +17,7 @@ public class HighScoreManager : MonoBehaviour
 	
 	public bool AddingNewEntry
 	{
-		get	{ return CurrentSelectionIndex == -1 ? false : true; }
+		get	{ return CurrentSelectionIndex != -1; }
 	}
 	
 	public int CurrentSelectionIndex { get; private set; }
@@ -47,7 +47,7 @@ public class HighScoreManager : MonoBehaviour
 		// screen.
 		DontDestroyOnLoad(gameObject);
 		
-		LoadhighScores();
+		LoadHighScores();
 		
 		CurrentSelectionIndex = -1;
 		PreviousPlayerDefaultName = "None";
@@ -55,7 +55,7 @@ public class HighScoreManager : MonoBehaviour
 		PreviousPlayer2Name = PreviousPlayerDefaultName;
 	}
 	
-	void LoadhighScores ()
+	void LoadHighScores ()
 	{
 		//Check if there is saved information, otherwise set up a intital gradient
 		string rawTable = PlayerPrefs.GetString(highScoreRegistryKey); //Load PlayerPref string
@@ -129,19 +129,19 @@ public class HighScoreManager : MonoBehaviour
 	public void SaveHighScorePlayerNames ()
 	{
 		//Cache scoreEntry element in highScores and determine what the new name is
-		ScoreEntry x = highScores[CurrentSelectionIndex];
+		ScoreEntry entry = highScores[CurrentSelectionIndex];
 		PreviousPlayer1Name = player1Selector.PlayerName;
-		x.name1 = PreviousPlayer1Name;
+		entry.name1 = PreviousPlayer1Name;
 		
 		//Only include player2 for two players
 		if(Settings.Instance.playerCount == 2)
 		{
 			PreviousPlayer2Name = player2Selector.PlayerName;
-			x.name2 = PreviousPlayer2Name;
+			entry.name2 = PreviousPlayer2Name;
 		}
 
 		// ScoreEntry is a struct, so the edited copy must be written back into the list.
-		highScores[CurrentSelectionIndex] = x;
+		highScores[CurrentSelectionIndex] = entry;
 		
 		//Reset
 		CurrentSelectionIndex = -1;
@@ -149,8 +149,8 @@ public class HighScoreManager : MonoBehaviour
 
 	public string GetHighScoreAtIndex (int index)
 	{
-		ScoreEntry x = highScores[index];
-		return x.score.ToString();
+		ScoreEntry entry = highScores[index];
+		return entry.score.ToString();
 	}
 	
 	public string GetNamesAtIndex (int index)
@@ -164,16 +164,16 @@ public class HighScoreManager : MonoBehaviour
 	public string[,] GetHighScoreTable ()
 	{
 		//Use highScore list as anchor for size of string array
-		string[,] array = new string[highScores.Count, 2];
+		string[,] table = new string[highScores.Count, 2];
 		
 		//Enter data into game array
 		for (int i = 0; i < highScores.Count; i++)
 		{
-			array[i, 0] = GetHighScoreAtIndex(i);
-			array[i, 1] = GetNamesAtIndex(i);
+			table[i, 0] = GetHighScoreAtIndex(i);
+			table[i, 1] = GetNamesAtIndex(i);
 		}
 
-		return array;
+		return table;
 	}
 	
 	public string GetHighScoreTableText ()
@@ -225,10 +225,9 @@ public class HighScoreManager : MonoBehaviour
 		
 		//Format 012[score reserved only clear]4567: [4 5 6 and 1 2 3]
 		string[] highlightedTextEntry = new string[7]; //init 0123s456
-		string scoreText;
 		
 		//First entry is always score which is clear (not editable in colour)
-		scoreText = highScores[CurrentSelectionIndex].score.ToString();
+		string scoreText = highScores[CurrentSelectionIndex].score.ToString();
 		// Names must be at least three characters, or Substring throws.
 		highlightedTextEntry[1] += player1Selector.PlayerName.Substring(0, 1);
 		highlightedTextEntry[2] += player1Selector.PlayerName.Substring(1, 1);
@@ -263,10 +262,9 @@ public class HighScoreManager : MonoBehaviour
 		
 		//Format [score reserved only clear]  -      and    
 		string[] highlightedTextEntry = new string[7]; //init 0123s456
-		string scoreText;
 		
 		//First entry is always score which is clear (not editable in colour)
-		scoreText = highScores[CurrentSelectionIndex].score.ToString();
+		string scoreText = highScores[CurrentSelectionIndex].score.ToString();
 		while(scoreText.Length < 7) { scoreText = " " + scoreText; }
 		scoreText = Utility.IntToRunningNumber(CurrentSelectionIndex + 1) + ": " + scoreText;
 		// Rows 1–9 get a leading space so they line up with row 10.

@@ -10,7 +10,7 @@ public class ShieldHandler : MonoBehaviour
 	//if set to true, the player will have invulnerability for the rest of the level
 	public bool isInfinite = false;
 	
-	//amount of shield powerups (see ShieldPickup.cs) the player currently have
+	//amount of shield powerups (see Powerup.cs) the player currently have
 	public int shieldAmount = 0;
 	
 	//the transform of the shield game object, assigned in the inspector
