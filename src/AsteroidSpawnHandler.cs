@@ -24,8 +24,8 @@ public class AsteroidSpawnHandler : MonoBehaviour {
 		bool[] usedPositions = new bool[spawnPositions.Length];
 		for (; amountToSpawn > 0; amountToSpawn--) {
 			int randPos = Random.Range (0, usedPositions.Length);
-			// Retries until it finds a free lane; amountToSpawn never exceeds the six lanes, so this always
-			// ends.
+			// Retries until it finds a free lane; amountToSpawn never exceeds the six lanes, so this
+			// always ends.
 			while (usedPositions[randPos]) {
 				randPos = Random.Range (0, usedPositions.Length);
 			}
